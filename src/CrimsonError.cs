@@ -1,0 +1,16 @@
+using UnityEngine;
+using SelbeDor.SelfMonitoring.Errors;
+public class CrimsonError  {
+
+	public static void LogError( System.Object message )
+	{
+		var totalMessage = message.ToString();
+		Error.LogEvent(totalMessage);
+		Debug.LogError(message);
+	}
+
+	public static void LogWarning(System.Object message)
+	{
+		Debug.LogWarning(message);
+	}
+}

@@ -1,0 +1,10 @@
+namespace RenbeTix
+{
+	public class CountryCPM
+	{
+	    	
+		public string Country { get; set; }
+
+		public float CPM { get; set; }
+	}
+}

@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using com.selbedor.ecommerce;
+using UnityEngine;
+
+
+namespace RenbeTix
+{
+	public class ECommerceTracker : MonoBehaviour
+	{
+		public static float	CPM_DEFAULT_VALUE							= 0;
+		private string staticProvider;
+		private string videoProvider;
+		private string bannerProvider;
+
+		List<CountryCPM> countriesCPMVideo;
+		List<CountryCPM> countriesCPMFullscreen;
+		List<CountryCPM> countriesCPMBanner;
+			
+	    void Start()
+	    {
+	    }
+
+		public CountryCPM GetCMPCountryPair( CPMAdTypes type )
+		{
+			return null;
+		}
+
+
+		CountryCPM GetCMPCountryPair(List<CountryCPM> CMPs)
+		{
+			string country = PlayerPrefsAdapter.Country.ToUpper();
+
+			/* if our valid country is not in the country list, use default. Default is assumed to be present in each list */
+			if (!CMPs.Any(x => x.Country.ToUpper() == country))
+			{
+				if (CMPs.Any(x => x.Country.ToUpper() == UrlCountryChecker.DEFAULT_COUNTRY.ToUpper()))
+				{
+					country = UrlCountryChecker.DEFAULT_COUNTRY.ToUpper();
+				}
+				else
+				{
+					CountryCPM defaultFakeCountry = new CountryCPM
+					{
+						Country = UrlCountryChecker.DEFAULT_COUNTRY,
+						CPM = CPM_DEFAULT_VALUE
+					};
+
+					return defaultFakeCountry;
+				}
+			}
+
+			CountryCPM countryCPM = CMPs.First(x => x.Country.ToUpper() == country);
+			
+			return countryCPM;
+		
+		}
+
+	    public void OnButtonClick()
+	    {
+	    }
+
+	    public void OnButtonClick2()
+	    {
+	    }
+
+	    public void OnButtonClick3()
+	    {
+	    }
+
+	    public void OnButtonClick4()
+	    {
+	    }
+
+
+	    public void OnButtonClick5()
+	    {
+	    }
+
+	    public void OnButtonClick6()
+	    {
+	    }
+
+	}
+}
