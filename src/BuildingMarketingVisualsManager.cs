@@ -13,13 +13,13 @@ public class BuildingMarketingVisualsManager : MonoBehaviour
 
     void Start()
     { 
-        // Start randomizes only if OnEnable has not initialized yet; OnEnable runs before Start,
-        // so this branch is normally skipped.
+        // Start always styles the building for the current world, so it has a logo and colour
+        // from its first appearance.
         if (!initialized)
         {
             Initialize();
-            Randomize(PlayerSpeedManager.CurrentWorldLevel);
         }
+        Randomize(PlayerSpeedManager.CurrentWorldLevel);
     }
 
     void OnEnable()

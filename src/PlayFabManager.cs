@@ -201,6 +201,7 @@ public class PlayFabManager : Singleton<PlayFabManager>
                 System.IO.File.WriteAllBytes(Application.persistentDataPath + contentInfoList.ElementAt(contentIndex).Key.Substring(contentInfoList.ElementAt(contentIndex).Key.IndexOf('/')), fileRequest.p_fileData);
                 Debug.Log(contentInfoList.ElementAt(contentIndex).Key);
                 howManyLoad++;
+                LoadButtonAfterDownload();
             }
         }
 

@@ -20,11 +20,14 @@ namespace RenbeTix
 			
 	    void Start()
 	    {
+			countriesCPMVideo = new CPMParser().ParseCountryCPMPairs(GTMParameters.VideoCPM).Cast<CountryCPM>().ToList();
+			countriesCPMFullscreen = new CPMParser().ParseCountryCPMPairs(GTMParameters.FullscreenCPM).Cast<CountryCPM>().ToList();
+			countriesCPMBanner = new CPMParser().ParseCountryCPMPairs(GTMParameters.BannerCPM).Cast<CountryCPM>().ToList();
 	    }
 
 		public CountryCPM GetCMPCountryPair( CPMAdTypes type )
 		{
-			return null;
+			return GetCMPCountryPair(type == CPMAdTypes.Video ? countriesCPMVideo : type == CPMAdTypes.Fullscreen ? countriesCPMFullscreen : countriesCPMBanner);
 		}
 
 

@@ -19,4 +19,8 @@ namespace PlayFab.UUnit
         {
         }
     }
+
+    public abstract class UUnitTestCase
+    {
+    }
 }

@@ -1,0 +1,6 @@
+public enum BillboardType
+{
+    Horizontal,
+    Vertical,
+    Square
+}

@@ -1,0 +1,10 @@
+public static class CarDefinitions
+{
+    public enum CarEnum
+    {
+        Sedan,
+        Taxi,
+        Muscle,
+        Sport
+    }
+}

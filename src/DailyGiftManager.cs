@@ -1,0 +1,4 @@
+public static class DailyGiftManager
+{
+    public static bool IsDailyGiftActive = false;
+}

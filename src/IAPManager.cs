@@ -1,0 +1,6 @@
+using System;
+
+public static class IAPManager
+{
+    public static Action OnPurchased = () => { };
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class MenuNavigation
+{
+    public class ForceSelection : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,4 @@
+public static class QualityManager
+{
+    public static bool isLowendDevice = false;
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class RankingPopup : MonoBehaviour
+{
+    [SerializeField] RankingEntryItem firstItem;
+    [SerializeField] RankingEntryItem secondItem;
+    [SerializeField] GameObject content;
+
+    public void ShowOnBeggining()
+    {
+        MiniRankingManager miniRankingManager = Singleton<PrefabReferences>.Instance.MiniRankingManager;
+        miniRankingManager.CreateLeaderboard();
+        miniRankingManager.SetLeaderboard(firstItem, secondItem, false);
+        content.SetActive(true);
+    }
+
+    public void ShowOnEnd()
+    {
+        Singleton<PrefabReferences>.Instance.MiniRankingManager.SetLeaderboard(firstItem, secondItem, true, true);
+        content.SetActive(true);
+    }
+}

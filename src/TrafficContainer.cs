@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class TrafficContainer : MonoBehaviour
+{
+    [Serializable]
+    public class WorldTraffic : WorldDependent
+    {
+        public GameObject[] carPrefabs;
+    }
+
+    [SerializeField] List<WorldTraffic> worldTraffics;
+
+    public int GetWorldDependentAmount()
+    {
+        return worldTraffics.Count;
+    }
+}

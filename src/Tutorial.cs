@@ -1,0 +1,4 @@
+public static class Tutorial
+{
+    public static bool IsTutorial = false;
+}

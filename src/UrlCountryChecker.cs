@@ -1,0 +1,4 @@
+public static class UrlCountryChecker
+{
+    public const string DEFAULT_COUNTRY = "DEFAULT";
+}

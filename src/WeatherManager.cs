@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class WeatherManager : MonoBehaviour
+{
+    [Serializable]
+    public class WorldWeather : WorldDependent
+    {
+        public GameObject weatherEffect;
+    }
+
+    [SerializeField] List<WorldWeather> worldWeathers;
+
+    public int GetWorldDependentAmount()
+    {
+        return worldWeathers.Count;
+    }
+}

@@ -1,0 +1,6 @@
+public enum WorldType
+{
+    NewYork,
+    SinCity,
+    Psychodelic
+}

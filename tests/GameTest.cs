@@ -1,0 +1,59 @@
+using System;
+using System.IO;
+using PlayFab;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts from an empty world, as a fresh start of the game would, with the start's scenes registered.
+public abstract class GameTest : IDisposable
+{
+    protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+
+    protected GameTest()
+    {
+        EngineHost.Reset();
+        PlayFabBackend.Reset();
+        GameplayManager.CurrentGameMode = null;
+        GameplayManager.CurrentLevel = 0;
+        PlayerSpeedManager.CurrentWorldLevel = 0;
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
+        Scenes.Register();
+    }
+
+    public virtual void Dispose()
+    {
+        EngineHost.Reset();
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+    }
+
+    protected static void Load(string scene) { SceneManager.LoadSceneAsync(scene, LoadSceneMode.Additive); }
+
+    // Loads the game scene and the start menu, as the start does.
+    protected static void Start()
+    {
+        Load("Scenes/GameScene");
+        Load("Scenes/StartGameScene");
+    }
+
+    protected static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
+
+    // What the game printed while the action ran.
+    protected static string Output(Action action)
+    {
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
+    }
+}
