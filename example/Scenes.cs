@@ -104,6 +104,7 @@ public static class Scenes
 
         GameObject building = Obj("Building");
         building.transform.position = new Vector3(20, 0, 30);
+        building.transform.rotation = Quaternion.Euler(0, 180, 0);
         building.layer = LayerMask.NameToLayer("Buildings");
         Add<BoxCollider>(building, "size", new Vector3(10, 40, 10));
         Material facade = Mat("Facade", "Custom/Building");

@@ -1,4 +1,4 @@
-// Stand-in for the Heyzap ads SDK (every fetch finds an ad, nothing is shown); not the game's code.
+// Stand-in for the Heyzap ads SDK (every fetch finds an ad, a start fetches nothing yet, nothing is shown); not the game's code.
 using UnityEngine;
 
 namespace Heyzap
@@ -7,6 +7,7 @@ namespace Heyzap
     {
         public static void Start(string publisherId, int options)
         {
+            HZInterstitialAd.available = HZIncentivizedAd.available = false;
         }
 
         public static void ShowMediationTestSuite()
@@ -19,7 +20,7 @@ namespace Heyzap
     {
         public delegate void AdDisplayListener(string state, string tag);
         static AdDisplayListener listener;
-        static bool available;
+        internal static bool available;
 
         public static void SetDisplayListener(AdDisplayListener displayListener)
         {
@@ -79,6 +80,7 @@ namespace Heyzap
 
         public static void Hide()
         {
+            Debug.Log("Heyzap: banner hidden");
         }
     }
 }

@@ -126,9 +126,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine); }
-        public void StopAllCoroutines() { EngineHost.coroutines.RemoveAll(c => c.owner == this); }
         public void Invoke(string methodName, float time) { EngineHost.invokes.Add(new EngineHost.Pending { owner = this, method = methodName, due = Time.time + time }); }
-        public void CancelInvoke() { EngineHost.invokes.RemoveAll(i => i.owner == this); }
         public static void print(object message) { Debug.Log(message); }
     }
 
@@ -141,8 +139,6 @@ namespace UnityEngine
         public Vector3 localScale = Vector3.one;
 
         public Transform parent { get { return parentTransform; } set { SetParent(value); } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
         public void SetParent(Transform newParent, bool worldPositionStays = true)
@@ -172,7 +168,6 @@ namespace UnityEngine
         }
 
         public Vector3 lossyScale { get { return parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale); } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Vector3 TransformPoint(Vector3 point) { return position + rotation * Vector3.Scale(lossyScale, point); }
 

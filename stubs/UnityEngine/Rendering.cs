@@ -24,7 +24,7 @@ namespace UnityEngine
         }
 
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public Vector2 mainTextureOffset { get { return Get("_MainTex_ST", Vector2.zero); } set { properties["_MainTex_ST"] = value; } }
+        public Vector2 mainTextureOffset { get { return Get("_MainTex_ST", new Vector2()); } set { properties["_MainTex_ST"] = value; } }
         public void SetTexture(string name, Texture value) { properties[name] = value; }
         public Texture GetTexture(string name) { return Get<Texture>(name, null); }
         public void SetColor(string name, Color value) { properties[name] = value; }
@@ -122,9 +122,8 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
 
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect }; }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture }; }
     }
 
     public class Camera : Behaviour
@@ -144,7 +143,6 @@ namespace UnityEngine
     {
         public float alpha = 1;
         public bool interactable = true;
-        public bool blocksRaycasts = true;
     }
 }
 

@@ -49,9 +49,7 @@ namespace UnityEngine
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
         public static void DeleteAll() { values.Clear(); }
-        public static void DeleteKey(string key) { values.Remove(key); }
         public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void Save() { }
         public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
         public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
         public static float GetFloat(string key, float defaultValue = 0) { return Get(key, defaultValue); }
@@ -176,10 +174,8 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
-        public Vector3 point;
         public float distance;
         public Collider collider;
-        public Transform transform { get { return collider.transform; } }
     }
 
     public class Collider : Component
@@ -227,7 +223,7 @@ namespace UnityEngine
                     near = Mathf.Max(near, Mathf.Min(t1, t2));
                     far = Mathf.Min(far, Mathf.Max(t1, t2));
                 }
-                if (near <= far && near < hitInfo.distance) hitInfo = new RaycastHit { distance = near, point = ray.origin + ray.direction * near, collider = box };
+                if (near <= far && near < hitInfo.distance) hitInfo = new RaycastHit { distance = near, collider = box };
             }
             return hitInfo.collider != null;
         }
