@@ -1,8 +1,10 @@
 using System;
 using System.IO;
+using System.Linq;
 using PlayFab;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -39,6 +41,11 @@ public abstract class GameTest : IDisposable
     }
 
     protected static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
+
+    // The active object of that name, or null.
+    protected static GameObject Named(string name) { return UnityEngine.Object.FindObjectsOfType<Transform>().FirstOrDefault(t => t.name == name)?.gameObject; }
+
+    protected static string TextOf(string name) { return Named(name).GetComponent<Text>().text; }
 
     // What the game printed while the action ran.
     protected static string Output(Action action)

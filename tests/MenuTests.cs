@@ -7,15 +7,13 @@ using Xunit;
 using static UnityEngine.EngineHost;
 using static Xunit.Assert;
 using Car = CarDefinitions.CarEnum;
-using GS = GameManager.GameState;
+using GameState = GameManager.GameState;
 
 public class MenuTests : GameTest
 {
-    static GameObject O(string n) { return Object.FindObjectsOfType<Transform>().FirstOrDefault(t => t.name == n)?.gameObject; }
-    static string T(string n) { return O(n).GetComponent<Text>().text; }
     static void Hud() { Singleton<PrefabReferences>.Instance.GameSceneManager.SetActiveHUD(true); }
-    static PrefsDataFacade P { get { return Singleton<PrefsDataFacade>.Instance; } }
-    static GS S { get { return Singleton<GameManager>.Instance.CurrentState; } }
+    static PrefsDataFacade Prefs { get { return Singleton<PrefsDataFacade>.Instance; } }
+    static GameState State { get { return Singleton<GameManager>.Instance.CurrentState; } }
 
     public override void Dispose()
     {
@@ -39,7 +37,7 @@ public class MenuTests : GameTest
             Frames(30);
             All(menu, g => Equal(0, g.alpha));
         }));
-        Equal(GS.InGame, S);
+        Equal(GameState.InGame, State);
         Null(Find<StartGameSceneManager>());
         Null(Find<RankingEntryItem>());
     }
@@ -54,9 +52,9 @@ public class MenuTests : GameTest
         Frames(120);
         Find<StartGameSceneManager>().StartButtonClick();
         Frames(40);
-        Equal(GS.InGame, S);
+        Equal(GameState.InGame, State);
         Equal(!gift, Find<RankingEntryItem>() != null);
-        if (!gift) Equal("50 0", T("FirstEntryScore") + " " + T("SecondEntryScore"));
+        if (!gift) Equal("50 0", TextOf("FirstEntryScore") + " " + TextOf("SecondEntryScore"));
     }
 
     [Fact]
@@ -76,23 +74,23 @@ public class MenuTests : GameTest
         True(PlayerPrefsAdapter.WasRateMeClicked);
         StartsWith("OpenURL: com.apple.TVAppStore://", output);
         Contains("Social login: True\nSocial: leaderboard UI\nSocial login: True\nSocial: achievements UI", output);
-        P.BuyCar(Car.Taxi);
+        Prefs.BuyCar(Car.Taxi);
         IAPManager.OnPurchased();
         Equal("TaxiKey", Single(Object.FindObjectsOfType<key>()).name);
         PlayerPrefsAdapter.SelectedCar = Car.Muscle;
         m.OnStoreButtonClick();
         Frames(20);
         Equal(Car.Muscle, PlayerPrefsAdapter.CarToSelectOnStoreEnter);
-        True(O("Store") && !Find<StartGameSceneManager>());
+        True(Named("Store") && !Find<StartGameSceneManager>());
         Load("Scenes/StartGameScene");
         Find<StartGameSceneManager>().OnOptionsButtonClick();
         Frames(20);
-        NotNull(O("Options"));
+        NotNull(Named("Options"));
         Load("Scenes/StartGameScene");
         Find<StartGameSceneManager>().OnVIPButtonClick();
         True(PlayerPrefsAdapter.ForceVIPOffer);
         Frames(20);
-        True(O("Offers") && !Find<StartGameSceneManager>());
+        True(Named("Offers") && !Find<StartGameSceneManager>());
     }
 
     [Fact]
@@ -103,21 +101,21 @@ public class MenuTests : GameTest
         s.CurrentScore = 900;
         s.ContinueScore = 300;
         s.SessionCash = 40;
-        P.AddTotalCash(100);
+        Prefs.AddTotalCash(100);
         GameplayManager.CurrentLevel = 2;
-        Singleton<GameManager>.Instance.SetGameState(GS.InGame);
+        Singleton<GameManager>.Instance.SetGameState(GameState.InGame);
         Load("Scenes/LevelCompleteScene");
         Frame();
         Equal(1, PlayerPrefs.GetInt("NormalLevels_Level2_Completed") * PlayerPrefs.GetInt("NormalLevels_Level3_Unlocked"));
-        Equal(900, P.GetRecord());
+        Equal(900, Prefs.GetRecord());
         Equal(600, PlayerPrefs.GetInt("TotalDistance"));
         Contains("cash=140\n", File.ReadAllText(Application.persistentDataPath + "dataStuff.myData"));
         Equal(100, PlayerPrefs.GetInt("TotalCash"));
-        Equal("# 900&   40", T("Score") + T("Coins"));
+        Equal("# 900&   40", TextOf("Score") + TextOf("Coins"));
         Find<LevelCompleteSceneManager>().OnNextButtonClick();
         Frames(20);
-        Equal(GS.InMenus, S);
-        True(O("Offers") && !Find<LevelCompleteSceneManager>());
+        Equal(GameState.InMenus, State);
+        True(Named("Offers") && !Find<LevelCompleteSceneManager>());
     }
 
     [Fact]
@@ -126,7 +124,7 @@ public class MenuTests : GameTest
         GameplayManager.CurrentLevel = 4;
         Load("Scenes/LevelCompleteScene");
         Frame();
-        Equal(" Level mode5", T("GameName") + T("LevelNumber"));
+        Equal(" Level mode5", TextOf("GameName") + TextOf("LevelNumber"));
     }
 
     [Fact]
@@ -174,7 +172,7 @@ public class MenuTests : GameTest
         for (int i = 0; i < 4; i++)
         {
             Frames(i == 0 ? 1 : 30);
-            shown += string.Concat(new[] { "Three", "Two", "One" }.Where(n => O(n) != null)) + ",";
+            shown += string.Concat(new[] { "Three", "Two", "One" }.Where(n => Named(n) != null)) + ",";
         }
         Equal("Three,Two,One,,", shown);
     }
@@ -183,7 +181,7 @@ public class MenuTests : GameTest
     public void NumberKeysAnimateTheCarKey()
     {
         Start();
-        P.BuyCar(Car.Sedan);
+        Prefs.BuyCar(Car.Sedan);
         IAPManager.OnPurchased();
         Animator a = Find<key>().GetComponent<Animator>();
         string[] names = { "Button01", "Button02", "Button03", "Button04", "StartEngine" };
@@ -199,14 +197,14 @@ public class MenuTests : GameTest
     public void WakeResetsSaveAndSwapsHintsOnTV(bool tv)
     {
         string save = Application.persistentDataPath + "dataStuff.myData";
-        P.SaveGameStateCloud();
+        Prefs.SaveGameStateCloud();
         VIP.SetAccountAsVIP();
         True(File.Exists(save));
         PlatformRecognition.IsAndroidTV = tv;
         Start();
         False(File.Exists(save) || VIP.IsVIPAccount);
-        Equal(tv, O("RemoteHints") != null);
-        Equal(!tv, O("TouchHints") != null);
+        Equal(tv, Named("RemoteHints") != null);
+        Equal(!tv, Named("TouchHints") != null);
     }
 
     [Theory, InlineData(false), InlineData(true)]
@@ -223,9 +221,9 @@ public class MenuTests : GameTest
         d.BuyVIP();
         d.AddRecord();
         Equal(1000000, PlayerPrefs.GetInt("TotalCash"));
-        All(System.Enum.GetValues<Car>(), c => True(P.IsCarBought(c)));
+        All(System.Enum.GetValues<Car>(), c => True(Prefs.IsCarBought(c)));
         True(VIP.IsVIPAccount);
-        Equal(20, P.GetRecord());
+        Equal(20, Prefs.GetRecord());
         PlayFabClientAPI.GetLeaderboard(new() { StatisticName = "Weekly Rankings" }, r => Equal(20, r.Leaderboard[0].StatValue), null);
     }
 
@@ -236,6 +234,6 @@ public class MenuTests : GameTest
         Hud();
         Find<PlayerSpeedManager>().Speed = 42.5f;
         Frame();
-        Equal("42.5", T("SpeedText"));
+        Equal("42.5", TextOf("SpeedText"));
     }
 }

@@ -20,8 +20,7 @@ public class OnlineTests : GameTest
 {
     const string DebugScene = "Scenes/DebugRankingScene";
     static string Dev => DeviceIdentifier.generateDeviceUniqueIdentifier(false);
-    static C F<C>(string n) where C : Component => UnityEngine.Object.FindObjectsOfType<C>().First(t => t.name == n);
-    static string Row(string n) => F<Text>(n + "Position").text + F<Text>(n + "Name").text + F<Text>(n + "Score").text;
+    static string Row(string n) => TextOf(n + "Position") + TextOf(n + "Name") + TextOf(n + "Score");
     static string Pair() => Row("FirstEntry") + "|" + Row("SecondEntry");
     static void Login(string id, bool create = true) => PlayFabClientAPI.LoginWithCustomID(new LoginWithCustomIDRequest { CustomId = id, CreateAccount = create }, null, e => throw new Exception());
 
@@ -91,7 +90,7 @@ public class OnlineTests : GameTest
         Singleton<ScoreCounter>.Instance.CurrentScore = 50; GameplayManager.OnPlayerCrash();
         Assert.Equal("1Rival50|2Max30", Pair());
         Singleton<ScoreCounter>.Instance.CurrentScore = 60;
-        Find<MiniRankingManager>().SetLeaderboard(F<RankingEntryItem>("FirstEntry"), F<RankingEntryItem>("SecondEntry"), true);
+        Find<MiniRankingManager>().SetLeaderboard(Named("FirstEntry").GetComponent<RankingEntryItem>(), Named("SecondEntry").GetComponent<RankingEntryItem>(), true);
         Assert.Equal("1Rival50|2Max60", Pair());
         GameplayManager.OnPlayerCrash();
         Assert.Equal("2Rival50|1Max60", Pair());
@@ -121,11 +120,11 @@ public class OnlineTests : GameTest
         Load(DebugScene); var d = Find<DebugCustomRankingManager>();
         EngineHost.Frames(92);
         Assert.Contains("display name error", Output(d.SetPlayerDisplayName));
-        F<InputField>("NameInput").text = "Bob"; F<InputField>("ScoreInput").text = "77";
+        Named("NameInput").GetComponent<InputField>().text = "Bob"; Named("ScoreInput").GetComponent<InputField>().text = "77";
         d.SetPlayerDisplayName(); d.ReportDebugRecord();
         EngineHost.Frames(31);
         d.RefreshRankings();
-        Assert.Matches(@"^0\. Bob - 77\n1\. [A-Za-z]{5} - \d+\n$", F<Text>("RankingText").text);
+        Assert.Matches(@"^0\. Bob - 77\n1\. [A-Za-z]{5} - \d+\n$", TextOf("RankingText"));
     }
 
     [Fact]
@@ -133,7 +132,7 @@ public class OnlineTests : GameTest
     {
         Load(DebugScene);
         var d = Find<DebugCustomRankingManager>();
-        Text t = F<Text>("RankingText");
+        Text t = Named("RankingText").GetComponent<Text>();
         Login("x");
         t.text = "old"; Assert.Contains("EmptyLeaderboard", Output(d.RefreshRankings));
         Assert.Equal("", t.text);

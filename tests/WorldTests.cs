@@ -21,8 +21,7 @@ public class WorldTests : GameTest
         base.Dispose();
     }
 
-    static GameObject Go(string n) { return Object.FindObjectsOfType<Transform>().First(t => t.name == n).gameObject; }
-    static Material M(string n) { return Go(n).GetComponent<MeshRenderer>().material; }
+    static Material MaterialOf(string n) { return Named(n).GetComponent<MeshRenderer>().material; }
     static string Logo(Material m) { return m.GetTexture("_LogoTexture").name; }
     static void Begin(int frames) { Start(); Frames(frames); }
 
@@ -32,11 +31,11 @@ public class WorldTests : GameTest
         chanceToUniversalLogo = 0;
         chanceToSpawnStoreWindowBillboard = chanceToSpawnBillboard = chanceToSpawnNeon = 1;
         Begin(1);
-        Material w = M("Window"), b = M("BillboardQuad");
+        Material w = MaterialOf("Window"), b = MaterialOf("BillboardQuad");
         Assert.Equal("NewYorkLogo NewYorkLogo", Logo(w) + " " + Logo(b));
         Assert.StartsWith("NewYorkLogoNeon", Logo(Find<BillboardNeonPair>().GetComponentInChildren<MeshRenderer>().material));
         Assert.Equal(new Color(1, 0.2f, 0.6f, 1), w.GetColor("_BackgroundColor"));
-        var building = Go("Building");
+        var building = Named("Building");
         building.SetActive(false);
         CurrentWorldLevel = 1;
         building.SetActive(true);
@@ -71,16 +70,16 @@ public class WorldTests : GameTest
     {
         chanceToSpawnBillboard = chanceToSpawnNeon = chanceToSpawnStoreWindowBillboard = 0;
         Begin(1);
-        Assert.Equal("Transparent", Logo(M("Window")));
+        Assert.Equal("Transparent", Logo(MaterialOf("Window")));
         Assert.Null(Find<BillboardNeonPair>());
-        Assert.ThrowsAny<System.Exception>(() => Go("BillboardQuad"));
+        Assert.Null(Named("BillboardQuad"));
         chanceToSpawnBillboard = 1;
         var a = Find<BillboardApplier>();
-        string S(BillboardType type) { SetField(a, "type", type); a.SetBillboard(null, Color.black); Material m = M("BillboardQuad"); return m.GetFloat("_ScaleX") + " " + m.GetFloat("_ScaleY"); }
-        Assert.Equal("0 0", S(BillboardType.Square));
-        Go("BillboardQuad").transform.localScale = new Vector3(4, 1, 1);
-        Assert.Equal("0.25 0", S(BillboardType.Horizontal));
-        Assert.Equal("0.25 4", S(BillboardType.Vertical));
+        string Scales(BillboardType type) { SetField(a, "type", type); a.SetBillboard(null, Color.black); Material m = MaterialOf("BillboardQuad"); return m.GetFloat("_ScaleX") + " " + m.GetFloat("_ScaleY"); }
+        Assert.Equal("0 0", Scales(BillboardType.Square));
+        Named("BillboardQuad").transform.localScale = new Vector3(4, 1, 1);
+        Assert.Equal("0.25 0", Scales(BillboardType.Horizontal));
+        Assert.Equal("0.25 4", Scales(BillboardType.Vertical));
     }
 
     [Fact]
@@ -97,7 +96,7 @@ public class WorldTests : GameTest
     {
         chanceToSpawnNeon = 1;
         Begin(1);
-        var pair = Go("NeonPair");
+        var pair = Named("NeonPair");
         for (int i = 0; i < 5; i++)
         {
             pair.SetActive(false);
@@ -122,7 +121,7 @@ public class WorldTests : GameTest
     public void BuildingTextureScrolls()
     {
         Begin(30);
-        var o = M("Building").mainTextureOffset;
+        var o = MaterialOf("Building").mainTextureOffset;
         Assert.Equal(0.1f, o.x, 4);
         Assert.Equal(0.05f, o.y, 4);
     }
@@ -131,7 +130,7 @@ public class WorldTests : GameTest
     public void ParticleColourAfterWorldChange()
     {
         Begin(1);
-        var m = M("Particles");
+        var m = MaterialOf("Particles");
         CurrentWorldLevel = 1;
         OnWorldChange(1);
         Frames(29);
@@ -163,10 +162,10 @@ public class WorldTests : GameTest
         t.roadStripsColor = Color.clear;
         t.config.Add(new TweakSinCity.Vars { shaderNamePart = "logo", Bright = 2 });
         Frames(1);
-        Material f = M("Building"), w = M("Window");
+        Material f = MaterialOf("Building"), w = MaterialOf("Window");
         Assert.Equal("0 2", f.GetFloat("_Bright") + " " + w.GetFloat("_Bright"));
-        Assert.Equal(Color.black, M("Road").color);
-        Assert.Equal(Color.clear, M("RoadStripe").color);
+        Assert.Equal(Color.black, MaterialOf("Road").color);
+        Assert.Equal(Color.clear, MaterialOf("RoadStripe").color);
         t.updateAllBr = true;
         Frames(1);
         Assert.Equal("1 1", f.GetFloat("_Bright") + " " + w.GetFloat("_Bright"));
@@ -204,7 +203,7 @@ public class WorldTests : GameTest
     {
         Begin(1);
         var c = Find<CrashAnimation>();
-        var building = Go("Building").transform;
+        var building = Named("Building").transform;
         building.position = new Vector3(-8, 0, 10);
         c.StartAnimation();
         Frames(30);
@@ -228,7 +227,7 @@ public class WorldTests : GameTest
     {
         Start();
         OnSceneAfterGameLoaded();
-        var p = Go("PhotoCamera");
+        var p = Named("PhotoCamera");
         OnSessionEnded();
         Assert.False(p.activeSelf);
         OnSessionEndedFromPause();
