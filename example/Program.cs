@@ -38,14 +38,19 @@ public static class Program
                 string[] target = words[1].Split('.');
                 MonoBehaviour component = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(c => c.enabled && c.GetType().Name == target[0]);
                 if (component == null) Console.WriteLine("No active " + target[0]);
-                else component.GetType().GetMethod(target[1], BindingFlags.Instance | BindingFlags.Public).Invoke(component, null);
+                else
+                {
+                    try { component.GetType().GetMethod(target[1], BindingFlags.Instance | BindingFlags.Public).Invoke(component, null); }
+                    catch (TargetInvocationException e) { Debug.LogError("Exception in " + words[1] + ": " + e.InnerException); }
+                }
                 break;
             case "type":
-                Find(words[1]).GetComponent<InputField>().text = words.Length > 2 ? words[2] : "";
+                GameObject field = Find(words[1]);
+                if (field != null) field.GetComponent<InputField>().text = words.Length > 2 ? words[2] : "";
                 break;
             case "send":
                 string[] message = words[2].Split(' ', 2);
-                Find(words[1]).SendMessage(message[0], message.Length > 1 ? message[1] : null);
+                Find(words[1])?.SendMessage(message[0], message.Length > 1 ? message[1] : null);
                 break;
             case "load":
                 SceneManager.LoadSceneAsync(words[1], LoadSceneMode.Additive);
@@ -61,6 +66,8 @@ public static class Program
 
     static GameObject Find(string name)
     {
-        return UnityEngine.Object.FindObjectsOfType<Transform>().First(t => t.name == name).gameObject;
+        Transform found = UnityEngine.Object.FindObjectsOfType<Transform>().FirstOrDefault(t => t.name == name);
+        if (found == null) Console.WriteLine("No object " + name);
+        return found?.gameObject;
     }
 }

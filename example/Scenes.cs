@@ -80,7 +80,7 @@ public static class Scenes
         configs.AddComponent<CarConfig>().tafficConfig = new[] { new CarConfig.ConfigStruct { worldType = WorldType.NewYork,
             materialMapper = new[] { new CarConfig.CarMaterialMapper { carPrefab = taxi, material1 = Mat("TaxiBody", "Standard") } } } };
         ParticleColorConfig particleColors = configs.AddComponent<ParticleColorConfig>();
-        particleColors.config = PerWorld(w => new ParticleColorConfig.VarConfig { worldType = w, color = w == WorldType.NewYork ? Color.white : new Color(1, 0, 0.5f) });
+        particleColors.config = PerWorld(w => new ParticleColorConfig.VarConfig { worldType = w, color = w == WorldType.NewYork ? Color.white : w == WorldType.SinCity ? new Color(1, 0, 0.5f) : new Color(0, 1, 1) });
         PsychodelicConfig psychodelic = Add<PsychodelicConfig>(configs, "colors", new[] { Color.white, Color.black }, "duration", 2f, "buildingOffsetSpeed", new Vector2(0.1f, 0.05f));
         Add<WorldEffectsManager>(configs, "worldOrder", worldOrder, "particleColorConfig", particleColors, "psychodelicConfig", psychodelic);
         TweakSinCity tweak = configs.AddComponent<TweakSinCity>();
@@ -163,6 +163,8 @@ public static class Scenes
 
     static void BuildStartGameScene()
     {
+        // The start menu belongs to the endless mode.
+        GameplayManager.CurrentGameMode = null;
         GameObject menu = Obj("StartMenu");
         CanvasGroup[] contents = { Obj("MenuButtons", menu).AddComponent<CanvasGroup>(), Obj("MenuTitle", menu).AddComponent<CanvasGroup>() };
         Label("Title", contents[1].gameObject).text = "Tap to drive";

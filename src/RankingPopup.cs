@@ -16,7 +16,7 @@ public class RankingPopup : MonoBehaviour
 
     public void ShowOnEnd()
     {
-        Singleton<PrefabReferences>.Instance.MiniRankingManager.SetLeaderboard(firstItem, secondItem, true, true);
+        Singleton<PrefabReferences>.Instance.MiniRankingManager.SetLeaderboard(secondItem, firstItem, true, true);
         content.SetActive(true);
     }
 }

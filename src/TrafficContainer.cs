@@ -7,7 +7,6 @@ public class TrafficContainer : MonoBehaviour
     [Serializable]
     public class WorldTraffic : WorldDependent
     {
-        public GameObject[] carPrefabs;
     }
 
     [SerializeField] List<WorldTraffic> worldTraffics;

@@ -7,7 +7,6 @@ public class WeatherManager : MonoBehaviour
     [Serializable]
     public class WorldWeather : WorldDependent
     {
-        public GameObject weatherEffect;
     }
 
     [SerializeField] List<WorldWeather> worldWeathers;

@@ -12,7 +12,8 @@ using Xunit;
 // Each test starts from an empty world, as a fresh start of the game would, with the start's scenes registered.
 public abstract class GameTest : IDisposable
 {
-    protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+    // In a folder of its own, which also holds what the game writes beside its save folder; deleted when the test ends.
+    protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"), "data");
 
     protected GameTest()
     {
@@ -29,6 +30,7 @@ public abstract class GameTest : IDisposable
     {
         EngineHost.Reset();
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+        if (Directory.Exists(Path.GetDirectoryName(dataPath))) Directory.Delete(Path.GetDirectoryName(dataPath), true);
     }
 
     protected static void Load(string scene) { SceneManager.LoadSceneAsync(scene, LoadSceneMode.Additive); }

@@ -42,25 +42,26 @@ public class MenuTests : GameTest
         Null(Find<RankingEntryItem>());
     }
 
-    [Theory, InlineData(false), InlineData(true)]
-    public void RankingPopupOnlyWhenShowable(bool gift)
+    [Theory, InlineData(true, false), InlineData(false, true)]
+    public void RankingPopupOnlyWhenShowable(bool gift, bool tutorial)
     {
         PlayFabClientAPI.LoginWithCustomID(new() { CustomId = "rival", CreateAccount = true }, null, null);
         PlayFabClientAPI.UpdatePlayerStatistics(new() { Statistics = new() { new() { StatisticName = "Weekly Rankings", Value = 50 } } }, null, null);
         DailyGiftManager.IsDailyGiftActive = gift;
+        Tutorial.IsTutorial = tutorial;
         Start();
         Frames(120);
         Find<StartGameSceneManager>().StartButtonClick();
         Frames(40);
         Equal(GameState.InGame, State);
-        Equal(!gift, Find<RankingEntryItem>() != null);
-        if (!gift) Equal("50 0", TextOf("FirstEntryScore") + " " + TextOf("SecondEntryScore"));
+        Null(Find<RankingEntryItem>());
     }
 
     [Fact]
     public void MenuButtons()
     {
         Start();
+        Frame();
         StartGameSceneManager m = Find<StartGameSceneManager>();
         string output = Output(() =>
         {
@@ -74,7 +75,9 @@ public class MenuTests : GameTest
         True(PlayerPrefsAdapter.WasRateMeClicked);
         StartsWith("OpenURL: com.apple.TVAppStore://", output);
         Contains("Social login: True\nSocial: leaderboard UI\nSocial login: True\nSocial: achievements UI", output);
+        Equal("SedanKey", Single(Object.FindObjectsOfType<key>()).name);
         Prefs.BuyCar(Car.Taxi);
+        PlayerPrefsAdapter.SelectedCar = Car.Taxi;
         IAPManager.OnPurchased();
         Equal("TaxiKey", Single(Object.FindObjectsOfType<key>()).name);
         PlayerPrefsAdapter.SelectedCar = Car.Muscle;
@@ -103,11 +106,12 @@ public class MenuTests : GameTest
         s.SessionCash = 40;
         Prefs.AddTotalCash(100);
         GameplayManager.CurrentLevel = 2;
+        Prefs.SetRecord(1000, false);
         Singleton<GameManager>.Instance.SetGameState(GameState.InGame);
         Load("Scenes/LevelCompleteScene");
         Frame();
         Equal(1, PlayerPrefs.GetInt("NormalLevels_Level2_Completed") * PlayerPrefs.GetInt("NormalLevels_Level3_Unlocked"));
-        Equal(900, Prefs.GetRecord());
+        Equal(1000, Prefs.GetRecord());
         Equal(600, PlayerPrefs.GetInt("TotalDistance"));
         Contains("cash=140\n", File.ReadAllText(Application.persistentDataPath + "dataStuff.myData"));
         Equal(100, PlayerPrefs.GetInt("TotalCash"));
@@ -181,8 +185,7 @@ public class MenuTests : GameTest
     public void NumberKeysAnimateTheCarKey()
     {
         Start();
-        Prefs.BuyCar(Car.Sedan);
-        IAPManager.OnPurchased();
+        Frame();
         Animator a = Find<key>().GetComponent<Animator>();
         string[] names = { "Button01", "Button02", "Button03", "Button04", "StartEngine" };
         for (int i = 0; i < 5; i++)

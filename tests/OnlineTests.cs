@@ -93,7 +93,7 @@ public class OnlineTests : GameTest
         Find<MiniRankingManager>().SetLeaderboard(Named("FirstEntry").GetComponent<RankingEntryItem>(), Named("SecondEntry").GetComponent<RankingEntryItem>(), true);
         Assert.Equal("1Rival50|2Max60", Pair());
         GameplayManager.OnPlayerCrash();
-        Assert.Equal("2Rival50|1Max60", Pair());
+        Assert.Equal("1Max60|2Rival50", Pair());
     }
 
     [Fact]

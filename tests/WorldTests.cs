@@ -137,6 +137,10 @@ public class WorldTests : GameTest
         Assert.Equal(Color.white, m.GetColor("_Color"));
         Frames(2);
         Assert.Equal(new Color(1, 0, 0.5f), m.GetColor("_Color"));
+        CurrentWorldLevel = 2;
+        OnWorldChange(2);
+        Frames(31);
+        Assert.Equal(new Color(0, 1, 1), m.GetColor("_Color"));
     }
 
     [Fact]

@@ -180,8 +180,8 @@ namespace PlayFab
                 : new GetContentListResult
                 {
                     Contents = Directory.GetFiles(dir, "*", SearchOption.AllDirectories)
-                        .Select(f => new ContentInfo { Key = Path.GetRelativePath(dir, f).Replace('\\', '/'), Size = new FileInfo(f).Length })
-                        .Where(c => request.Prefix == null || c.Key.StartsWith(request.Prefix)).OrderBy(c => c.Key, StringComparer.Ordinal).ToList()
+                        .Select(f => new ContentInfo { Key = Path.GetRelativePath(dir, f).Replace('\\', '/') })
+                        .OrderBy(c => c.Key, StringComparer.Ordinal).ToList()
                 }, false);
         }
     }
@@ -277,13 +277,11 @@ namespace PlayFab.AdminModels
 {
     public class GetContentListRequest
     {
-        public string Prefix;
     }
 
     public class ContentInfo
     {
         public string Key;
-        public long Size;
     }
 
     public class GetContentListResult

@@ -135,7 +135,11 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        public void SetBool(string name, bool value) { bools[name] = value; }
+        public void SetBool(string name, bool value)
+        {
+            if (GetBool(name) != value) System.Console.WriteLine("Animator " + gameObject.name + ": " + name + " " + value);
+            bools[name] = value;
+        }
         public bool GetBool(string name) { return bools.ContainsKey(name) && bools[name]; }
     }
 

@@ -27,7 +27,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None, Space, Return, Escape, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5 }
+    public enum KeyCode { Space, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5 }
 
     public static class Input
     {
@@ -52,10 +52,8 @@ namespace UnityEngine
         public static bool HasKey(string key) { return values.ContainsKey(key); }
         public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
         public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
-        public static float GetFloat(string key, float defaultValue = 0) { return Get(key, defaultValue); }
         public static void SetString(string key, string value) { values[key] = value; }
         public static void SetInt(string key, int value) { values[key] = value; }
-        public static void SetFloat(string key, float value) { values[key] = value; }
 
         static T Get<T>(string key, T defaultValue)
         {
@@ -162,7 +160,6 @@ namespace UnityEngine
 
         public bool isDone { get { return task.IsCompleted; } }
         public byte[] bytes { get { return task.IsCompletedSuccessfully ? task.Result : new byte[0]; } }
-        public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
         public string error { get { return task.IsFaulted ? task.Exception.InnerException.Message : null; } }
     }
 
