@@ -56,11 +56,13 @@ public class BackgroundBlur : MonoBehaviour
     }
 
     /// <summary>
-    /// Each call takes a new temporary render texture and a new Texture2D; the previous ones are
-    /// released only in OnDisable.
+    /// Each call takes a new temporary render texture and a new Texture2D and releases the previous
+    /// ones; the last ones are released in OnDisable.
     /// </summary>
     public void MakeBlur()
     {
+        RenderTexture.ReleaseTemporary(renderTexture);
+        DestroyImmediate(texture, true);
         float scaler = GetScaler();
         renderTexture = RenderTexture.GetTemporary((int)(Screen.width / scaler), (int)(Screen.height / scaler), 24);
         BlurOptimized blur = Singleton<PrefabReferences>.Instance.Camera.GetComponentInChildren<BlurOptimized>(true);

@@ -26,6 +26,7 @@ public class StartGameSceneManager : MonoBehaviour {
 	private MenuNavigation.ForceSelection gameCenterButton;
 	[SerializeField]
 	private RankingPopup rankingPopup;
+	private bool isLeaving;
 
 	private void Awake()
 	{
@@ -51,6 +52,11 @@ public class StartGameSceneManager : MonoBehaviour {
 
 	public void StartButtonClick ()
 	{	
+		// Space still reaches here while the menu fades out to leave it; it is left only once.
+		if (isLeaving)
+			return;
+		isLeaving = true;
+
 		if (bannerCamera != null)
 			bannerCamera.gameObject.SetActive(false);
 
@@ -100,16 +106,19 @@ public class StartGameSceneManager : MonoBehaviour {
 
 	public void OnOptionsButtonClick()
 	{
+		isLeaving = true;
 		Singleton<GlobalFader>.Instance.Fade(null, OnFullyBlackOptionFade, null, 0.5f, 0.1f, 0f);
 	}
 
 	public void OnStoreButtonClick ()
 	{
+		isLeaving = true;
 		Singleton<GlobalFader>.Instance.Fade(null, OnFullyBlackStoreFade, null, 0.5f, 0.1f, 0f);
 	}
 
 	public void OnVIPButtonClick ()
 	{
+		isLeaving = true;
 		PlayerPrefsAdapter.ForceVIPOffer = true;
 		Singleton<GlobalFader>.Instance.FadeIn(null, OnFullyBlackExitFadeToOffers, 0.5f, 0f);
 

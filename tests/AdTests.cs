@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using com.selbedor.ecommerce;
@@ -12,11 +13,13 @@ using Xunit;
 public class AdTests : GameTest
 {
     readonly string banner = GTMParameters.BannerCPM;
+    readonly CultureInfo culture = CultureInfo.CurrentCulture;
 
     public override void Dispose()
     {
         GTMParameters.EnableBannerAds = true;
         GTMParameters.BannerCPM = banner;
+        CultureInfo.CurrentCulture = culture;
         base.Dispose();
     }
 
@@ -144,6 +147,8 @@ public class AdTests : GameTest
     [Fact]
     public void ParserDropsBadPairsAndDefaultsEmptyText()
     {
+        // On a device whose decimal separator is a comma.
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         CountryCPM[] l = new CPMParser().ParseCountryCPMPairs("us-1.5;USA-2;FR;IT-x;DEFAULT-0.5").Cast<CountryCPM>().ToArray();
         Assert.Equal(new[] { "US", "DEFAULT" }, l.Select(c => c.Country));
         Assert.Equal(new[] { 1.5f, 0.5f }, l.Select(c => c.CPM));

@@ -32,6 +32,8 @@ public class MenuTests : GameTest
             PressKey(KeyCode.Space);
             Frame();
             All(menu, g => False(g.interactable));
+            Frame();
+            PressKey(KeyCode.Space);
             Frames(16);
             NotNull(Find<ActualSpeedText>());
             Frames(30);
@@ -82,6 +84,7 @@ public class MenuTests : GameTest
         Equal("TaxiKey", Single(Object.FindObjectsOfType<key>()).name);
         PlayerPrefsAdapter.SelectedCar = Car.Muscle;
         m.OnStoreButtonClick();
+        PressKey(KeyCode.Space);
         Frames(20);
         Equal(Car.Muscle, PlayerPrefsAdapter.CarToSelectOnStoreEnter);
         True(Named("Store") && !Find<StartGameSceneManager>());
@@ -94,6 +97,7 @@ public class MenuTests : GameTest
         True(PlayerPrefsAdapter.ForceVIPOffer);
         Frames(20);
         True(Named("Offers") && !Find<StartGameSceneManager>());
+        NotEqual(GameState.InGame, State);
     }
 
     [Fact]

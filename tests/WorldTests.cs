@@ -188,6 +188,7 @@ public class WorldTests : GameTest
         Assert.Equal("640 360", first.width + " " + first.height);
         BackgroundBlur.OnBlurNeedRefresh();
         Assert.NotSame(first, img.texture);
+        Assert.True(first == null);
         b.enabled = false;
         Assert.Null(img.texture);
         Assert.True((Object)typeof(BackgroundBlur).GetField("renderTexture", (System.Reflection.BindingFlags)36).GetValue(b) == null);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using UnityEngine;
 
 namespace RenbeTix
@@ -34,7 +35,7 @@ namespace RenbeTix
 
 					float cpm = 0;
 
-					if (pair.Length > 1 && float.TryParse (pair [1], out cpm))
+					if (pair.Length > 1 && float.TryParse (pair [1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out cpm))
 					{
 						cpmCountryPair.CPM = cpm;
 						/* Country should be ISO-3166-1 Alpha-2 and cpm = float */

@@ -48,7 +48,7 @@ namespace UnityEngine.SceneManagement
 
         internal static void RaiseLoaded(string sceneName)
         {
-            if (sceneLoaded != null) sceneLoaded(new Scene { name = sceneName }, LoadSceneMode.Additive);
+            if (sceneLoaded != null) sceneLoaded(new Scene { name = sceneName.Substring(sceneName.LastIndexOf('/') + 1) }, LoadSceneMode.Additive);
         }
 
         internal static void Reset() { sceneLoaded = null; }

@@ -34,7 +34,7 @@ namespace JalvoVio.Internal.Ads
             // only in debug builds, and the scene name is compared in upper case.
             SceneManager.sceneLoaded += (scene, mode) =>
             {
-                if (scene.name.ToUpper().Equals("SCENES/GAMESCENE") && Debug.isDebugBuild)
+                if (scene.name.ToUpper().Equals("GAMESCENE") && Debug.isDebugBuild)
                 {
                     HeyzapAds.ShowMediationTestSuite();
                 }
