@@ -94,7 +94,7 @@ public class BackgroundBlur : MonoBehaviour
     /// </summary>
     float GetScaler()
     {
-        float res_X = Mathf.Max(Screen.dpi, REFERENCED_DPI) - REFERENCED_DPI;
-        return 1 + res_X / REFERENCED_DPI;
+        float dpiAboveReference = Mathf.Max(Screen.dpi, REFERENCED_DPI) - REFERENCED_DPI;
+        return 1 + dpiAboveReference / REFERENCED_DPI;
     }
 }

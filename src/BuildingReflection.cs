@@ -22,13 +22,13 @@ public class BuildingReflection : MonoBehaviour
 
         Transform camera = Singleton<PrefabReferences>.Instance.Camera.transform;
 
-        float getCurrentLength = Vector3.Distance(transform.position.ChangeY(0), camera.position.ChangeY(0));
+        float currentLength = Vector3.Distance(transform.position.ChangeY(0), camera.position.ChangeY(0));
         float objectHeight = Vector3.Distance(reflectedObject.position, transform.position);
         float mirrorHeight = Vector3.Distance(camera.position, camera.position.ChangeY(yHeight));
 
         // The length term cancels out, so this is objectHeight / (objectHeight + mirrorHeight),
         // the fraction of the way toward the camera.
-        float coeff = getCurrentLength * (objectHeight / (objectHeight + mirrorHeight)) / getCurrentLength;
+        float coeff = currentLength * (objectHeight / (objectHeight + mirrorHeight)) / currentLength;
 
         transform.position += (camera.position.ChangeY(yHeight) - transform.position) * coeff;
 

@@ -18,16 +18,16 @@ public class ParticleColorConfig : MonoBehaviour
     {
 
         //find world config
-        var strutc = config.FirstOrDefault(v => v.worldType == worldType);
+        var worldConfig = config.FirstOrDefault(v => v.worldType == worldType);
 
         //if null - return default config
-        if (strutc == null)
+        if (worldConfig == null)
         {
-            strutc = config.FirstOrDefault(v => v.worldType == WorldType.NewYork);
+            worldConfig = config.FirstOrDefault(v => v.worldType == WorldType.NewYork);
         }
 
         //return config
-        return strutc.color;
+        return worldConfig.color;
     }
 
 

@@ -85,7 +85,7 @@ public class PlayFabManager : Singleton<PlayFabManager>
 
     private bool IsLoadFirstTime()
     {
-        if (PlayerPrefsAdapter.GamesInfoJSON == string.Empty && PlayerPrefsAdapter.PlayFabJosnString == string.Empty)
+        if (PlayerPrefsAdapter.GamesInfoJSON == string.Empty && PlayerPrefsAdapter.PlayFabJsonString == string.Empty)
         {
             return true;
         }
@@ -174,7 +174,7 @@ public class PlayFabManager : Singleton<PlayFabManager>
         if (PlayerPrefsAdapter.PlayFabContentVersion != PlayerPrefsAdapter.PlayFabVersion)
         {
             PlayerPrefsAdapter.PlayFabContentVersion = PlayerPrefsAdapter.PlayFabVersion;
-            PlayerPrefsAdapter.PlayFabJosnString = PlayFab.SimpleJson.SerializeObject(result);
+            PlayerPrefsAdapter.PlayFabJsonString = PlayFab.SimpleJson.SerializeObject(result);
 
             imageQuantity = result.Contents.Count;
 

@@ -20,7 +20,7 @@ public static class PlayerPrefsAdapter
         set { PlayerPrefs.SetString("GamesInfoJSON", value); }
     }
 
-    public static string PlayFabJosnString
+    public static string PlayFabJsonString
     {
         get { return PlayerPrefs.GetString("PlayFabJosnString", ""); }
         set { PlayerPrefs.SetString("PlayFabJosnString", value); }

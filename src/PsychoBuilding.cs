@@ -12,15 +12,15 @@ public class PsychoBuilding : MonoBehaviour
 
     private void Update()
     {
-        UpdateTemp(Time.deltaTime);
+        UpdateOffset(Time.deltaTime);
     }
 
-    private void UpdateTemp(float val)
+    private void UpdateOffset(float deltaTime)
     {
-        Vector2 ratial = Singleton<WorldEffectsManager>.Instance.GetBuildingOffsetSpeed();
+        Vector2 offsetSpeed = Singleton<WorldEffectsManager>.Instance.GetBuildingOffsetSpeed();
         
-        x += val * ratial.x;
-        y += val * ratial.y;
+        x += deltaTime * offsetSpeed.x;
+        y += deltaTime * offsetSpeed.y;
 
         foreach (Renderer rend in renderers)
         {

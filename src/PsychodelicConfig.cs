@@ -19,7 +19,7 @@ public class PsychodelicConfig : MonoBehaviour
         return new ConfigVar() { colors = this.colors, duration = this.duration };
     }
 
-    public Vector2 GetBuidingOffsetSpeed()
+    public Vector2 GetBuildingOffsetSpeed()
     {
         return buildingOffsetSpeed;
     }

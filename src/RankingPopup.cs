@@ -6,7 +6,7 @@ public class RankingPopup : MonoBehaviour
     [SerializeField] RankingEntryItem secondItem;
     [SerializeField] GameObject content;
 
-    public void ShowOnBeggining()
+    public void ShowOnBeginning()
     {
         MiniRankingManager miniRankingManager = Singleton<PrefabReferences>.Instance.MiniRankingManager;
         miniRankingManager.CreateLeaderboard();

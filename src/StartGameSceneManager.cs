@@ -89,7 +89,7 @@ public class StartGameSceneManager : MonoBehaviour {
 	{
 		if (Singleton<PrefabReferences>.Instance.MiniRankingManager.CanShowLeaderboard() && !DailyGiftManager.IsDailyGiftActive && !Tutorial.IsTutorial)
 		{
-			Singleton<PrefabReferences>.Instance.RankingPopup.ShowOnBeggining();
+			Singleton<PrefabReferences>.Instance.RankingPopup.ShowOnBeginning();
 			yield return new WaitForSeconds(0f);
 		}
 		else
@@ -133,10 +133,10 @@ public class StartGameSceneManager : MonoBehaviour {
 	void OnFullyBlackExitFadeToOffers()
 	{
 		Singleton<PrefabReferences>.Instance.GameSceneManager.ShowOffersScreen ();
-		UnloadContinueScene ();
+		UnloadStartGameScene ();
 	}
 
-	private void UnloadContinueScene ()
+	private void UnloadStartGameScene ()
 	{
 		Singleton<SceneLoader>.Instance.UnloadScene ("Scenes/StartGameScene");
 	}

@@ -16,24 +16,24 @@ public class WorldDependentsCohesion : MonoBehaviour
     {
         // The world count from WorldOrder is the reference that the other three counts are
         // compared against.
-        var actualWorldAmout = worldOrder.GetWorldDependentAmount();
+        var actualWorldAmount = worldOrder.GetWorldDependentAmount();
         
-        if (actualWorldAmout != billboardSystem.GetWorldDependentAmount())
+        if (actualWorldAmount != billboardSystem.GetWorldDependentAmount())
         {
             Debug.LogError(string.Format("Different amount of worlds({0}) in WorldOrder and BillboardSystem({1}) in trafficContainer",
-                                         actualWorldAmout, billboardSystem.GetWorldDependentAmount()));
+                                         actualWorldAmount, billboardSystem.GetWorldDependentAmount()));
         }
 
-        if (actualWorldAmout != trafficContainer.GetWorldDependentAmount())
+        if (actualWorldAmount != trafficContainer.GetWorldDependentAmount())
         {
             Debug.LogError(string.Format("Different amount of worlds({0}) in WorldOrder and TrafficContainer({1}) in trafficContainer",
-                                         actualWorldAmout, trafficContainer.GetWorldDependentAmount()));
+                                         actualWorldAmount, trafficContainer.GetWorldDependentAmount()));
         }
 
-        if (actualWorldAmout != weatherManager.GetWorldDependentAmount())
+        if (actualWorldAmount != weatherManager.GetWorldDependentAmount())
         {
             Debug.LogError(string.Format("Different amount of worlds({0}) in WorldOrder and WeatherManager({1}) in weaterManager",
-                                         actualWorldAmout, weatherManager.GetWorldDependentAmount()));
+                                         actualWorldAmount, weatherManager.GetWorldDependentAmount()));
         }
     }
 }

@@ -13,6 +13,6 @@ public class WorldEffectsManager : Singleton<WorldEffectsManager>
 
     public Vector2 GetBuildingOffsetSpeed()
     {
-        return psychodelicConfig.GetBuidingOffsetSpeed();
+        return psychodelicConfig.GetBuildingOffsetSpeed();
     }
 }

@@ -137,11 +137,11 @@ public class AdTests : GameTest
         PlayerPrefsAdapter.Country = "de";
         EngineHost.Frame();
         ECommerceTracker t = Find<ECommerceTracker>();
-        Assert.Equal(2f, t.GetCMPCountryPair(CPMAdTypes.Video).CPM);
-        CountryCPM b = t.GetCMPCountryPair(CPMAdTypes.Banner);
+        Assert.Equal(2f, t.GetCPMCountryPair(CPMAdTypes.Video).CPM);
+        CountryCPM b = t.GetCPMCountryPair(CPMAdTypes.Banner);
         Assert.Equal((UrlCountryChecker.DEFAULT_COUNTRY, ECommerceTracker.CPM_DEFAULT_VALUE), (b.Country, b.CPM));
         PlayerPrefsAdapter.Country = "FR";
-        Assert.Equal(0.3f, t.GetCMPCountryPair(CPMAdTypes.Fullscreen).CPM);
+        Assert.Equal(0.3f, t.GetCPMCountryPair(CPMAdTypes.Fullscreen).CPM);
     }
 
     [Fact]

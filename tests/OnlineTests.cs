@@ -107,7 +107,7 @@ public class OnlineTests : GameTest
         Assert.False(mini.CanShowLeaderboard());
         Seed("r", "Rival", 50); Seed(Dev, "Max", 70);
         Find<PlayFabManager>().LoginToPlayFab();
-        Find<RankingPopup>().ShowOnBeggining();
+        Find<RankingPopup>().ShowOnBeginning();
         Assert.Equal("1Max70|2Rival50", Pair());
         GameplayManager.CurrentGameMode = new GameMode();
         Assert.False(mini.CanShowLeaderboard());

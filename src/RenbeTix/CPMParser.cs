@@ -8,7 +8,7 @@ namespace RenbeTix
 	public class CPMParser
 	{
 
-		static int COUNTRY_CODE_LENGHT = 2;
+		static int COUNTRY_CODE_LENGTH = 2;
 
 		public ArrayList ParseCountryCPMPairs(string stringToParse)
 		{
@@ -39,7 +39,7 @@ namespace RenbeTix
 					{
 						cpmCountryPair.CPM = cpm;
 						/* Country should be ISO-3166-1 Alpha-2 and cpm = float */
-						if(cpmCountryPair.Country.Length == COUNTRY_CODE_LENGHT || cpmCountryPair.Country.ToUpper() == UrlCountryChecker.DEFAULT_COUNTRY.ToUpper())
+						if(cpmCountryPair.Country.Length == COUNTRY_CODE_LENGTH || cpmCountryPair.Country.ToUpper() == UrlCountryChecker.DEFAULT_COUNTRY.ToUpper())
 						{
 							result.Add(cpmCountryPair);
 						}

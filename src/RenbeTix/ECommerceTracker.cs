@@ -25,20 +25,20 @@ namespace RenbeTix
 			countriesCPMBanner = new CPMParser().ParseCountryCPMPairs(GTMParameters.BannerCPM).Cast<CountryCPM>().ToList();
 	    }
 
-		public CountryCPM GetCMPCountryPair( CPMAdTypes type )
+		public CountryCPM GetCPMCountryPair( CPMAdTypes type )
 		{
-			return GetCMPCountryPair(type == CPMAdTypes.Video ? countriesCPMVideo : type == CPMAdTypes.Fullscreen ? countriesCPMFullscreen : countriesCPMBanner);
+			return GetCPMCountryPair(type == CPMAdTypes.Video ? countriesCPMVideo : type == CPMAdTypes.Fullscreen ? countriesCPMFullscreen : countriesCPMBanner);
 		}
 
 
-		CountryCPM GetCMPCountryPair(List<CountryCPM> CMPs)
+		CountryCPM GetCPMCountryPair(List<CountryCPM> CPMs)
 		{
 			string country = PlayerPrefsAdapter.Country.ToUpper();
 
 			/* if our valid country is not in the country list, use default. Default is assumed to be present in each list */
-			if (!CMPs.Any(x => x.Country.ToUpper() == country))
+			if (!CPMs.Any(x => x.Country.ToUpper() == country))
 			{
-				if (CMPs.Any(x => x.Country.ToUpper() == UrlCountryChecker.DEFAULT_COUNTRY.ToUpper()))
+				if (CPMs.Any(x => x.Country.ToUpper() == UrlCountryChecker.DEFAULT_COUNTRY.ToUpper()))
 				{
 					country = UrlCountryChecker.DEFAULT_COUNTRY.ToUpper();
 				}
@@ -54,7 +54,7 @@ namespace RenbeTix
 				}
 			}
 
-			CountryCPM countryCPM = CMPs.First(x => x.Country.ToUpper() == country);
+			CountryCPM countryCPM = CPMs.First(x => x.Country.ToUpper() == country);
 			
 			return countryCPM;
 		
