@@ -9,10 +9,8 @@ public class ArrowsConfig : MonoBehaviour
 
     public ConfigStruct GetArrowsConfig(WorldType worldType)
     {
-        ConfigStruct config = null;
-
         //find world config
-        config = arrowsConfig.FirstOrDefault(v => v.worldType == worldType);
+        ConfigStruct config = arrowsConfig.FirstOrDefault(v => v.worldType == worldType);
 
         //if null - return default config
         if (config == null)

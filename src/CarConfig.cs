@@ -17,12 +17,11 @@ public class CarConfig : MonoBehaviour
         ConfigStruct config = tafficConfig.FirstOrDefault(v => v.worldType == worldType);
         if (config != null)
         {
-            CarMaterialMapper carMapper = null;
             //find if we have material overriden for that particular car prefab
             //NOTE: we assume theat carPrefab name and prefabName are equall. Pefabn name is the name of "View Part" and carPrefab is file`s name.
 
             //find car
-            carMapper = config.materialMapper.FirstOrDefault(v => prefabName.Contains(v.carPrefab.name));
+            CarMaterialMapper carMapper = config.materialMapper.FirstOrDefault(v => prefabName.Contains(v.carPrefab.name));
 
             if (carMapper != null)
                 return carMapper;

@@ -22,7 +22,7 @@ public class CountingDown : MonoBehaviour
             // span.
             int i = (int)((timer / timeSpan) % objects.Length);
             SetActiveObject(i);
-            objects[i].transform.localScale = CommonMethods.Vector3FromFloat(numberScalingCurve.Evaluate(timer % timeSpan * 1f / timeSpan));
+            objects[i].transform.localScale = CommonMethods.Vector3FromFloat(numberScalingCurve.Evaluate(timer % timeSpan / timeSpan));
 
             if (timer > (timeSpan * objects.Length))
             {

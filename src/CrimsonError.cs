@@ -4,8 +4,7 @@ public class CrimsonError  {
 
 	public static void LogError( System.Object message )
 	{
-		var totalMessage = message.ToString();
-		Error.LogEvent(totalMessage);
+		Error.LogEvent(message.ToString());
 		Debug.LogError(message);
 	}
 

@@ -104,8 +104,7 @@ public class PlayFabManager : Singleton<PlayFabManager>
             PlayFabSettings.TitleId = "<TITLE_ID>";
             PlayFabSettings.DeveloperSecretKey = "<DEVELOPER_SECRET_KEY>";
         }
-        string id = null;
-        id = DeviceIdentifier.generateDeviceUniqueIdentifier(false);
+        string id = DeviceIdentifier.generateDeviceUniqueIdentifier(false);
         Login(PlayFabSettings.TitleId, id);
     }
 
@@ -141,8 +140,7 @@ public class PlayFabManager : Singleton<PlayFabManager>
     void OnGetContentDownloadURLSuccess(GetContentDownloadUrlResult result)
     {
         Debug.Log(string.Format("Endpoint URL Recieved: {0}", result.URL));
-        GetContentDownloadUrlRequest request = new GetContentDownloadUrlRequest();
-        request = (GetContentDownloadUrlRequest)result.Request;
+        GetContentDownloadUrlRequest request = (GetContentDownloadUrlRequest)result.Request;
         GetFile(result.URL, request.Key);
     }
 

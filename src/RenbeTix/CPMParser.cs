@@ -21,8 +21,7 @@ namespace RenbeTix
 
 			try
 			{
-				string[] pairs = null;
-				pairs = stringToParse.Split(';');
+				string[] pairs = stringToParse.Split(';');
 
 				foreach(string myPair in pairs )
 				{
@@ -59,7 +58,6 @@ namespace RenbeTix
 			ArrayList result = new ArrayList();
 
 			CountryCPM cpm = new CountryCPM();
-			cpm = new CountryCPM();
 			cpm.Country = UrlCountryChecker.DEFAULT_COUNTRY.ToUpper();
 			cpm.CPM = ECommerceTracker.CPM_DEFAULT_VALUE;
 

@@ -54,9 +54,7 @@ namespace RenbeTix
 				}
 			}
 
-			CountryCPM countryCPM = CPMs.First(x => x.Country.ToUpper() == country);
-			
-			return countryCPM;
+			return CPMs.First(x => x.Country.ToUpper() == country);
 		
 		}
 
