@@ -160,13 +160,13 @@ namespace JalvoVio
         /// </summary>
         bool IsTimeAllowShowFullAds()
         {
-            long time1 = long.Parse(PlayerPrefs.GetString("_adsFreeTime", "0"));
-            long time2 = long.Parse(PlayerPrefs.GetString("_adsShownTime", "0"));
-            TimeSpan timeElapsed = new TimeSpan(DateTime.UtcNow.Ticks - time1);
-            TimeSpan time2Elapsed = new TimeSpan(DateTime.UtcNow.Ticks - time2);
+            long adsFreeTime = long.Parse(PlayerPrefs.GetString("_adsFreeTime", "0"));
+            long adsShownTime = long.Parse(PlayerPrefs.GetString("_adsShownTime", "0"));
+            TimeSpan adsFreeTimeElapsed = new TimeSpan(DateTime.UtcNow.Ticks - adsFreeTime);
+            TimeSpan adsShownTimeElapsed = new TimeSpan(DateTime.UtcNow.Ticks - adsShownTime);
 
-            bool freeForFirstGameTime = timeElapsed.TotalSeconds > GTMParameters.AdTimeAfterGameInstalled;
-            bool freeForAdsTime = time2Elapsed.TotalSeconds > GTMParameters.AdTimeBetweenAds;
+            bool freeForFirstGameTime = adsFreeTimeElapsed.TotalSeconds > GTMParameters.AdTimeAfterGameInstalled;
+            bool freeForAdsTime = adsShownTimeElapsed.TotalSeconds > GTMParameters.AdTimeBetweenAds;
             return ((SupportFullScreen && freeForFirstGameTime && freeForAdsTime) || m_showAlways);
         }
 
